@@ -1,0 +1,15 @@
+using UnityEngine;
+
+
+public class LoadingPage2 : MonoBehaviour {
+    private Slider m_Slider;
+    // Use this for initialization
+    void Start() {
+
+    }
+
+    // Update is called once per frame
+    void Update() {
+
+    }
+}
