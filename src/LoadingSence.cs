@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public class OnLoadingSenceProcessArgs : BaseEventArgs {
     private float m_Process;

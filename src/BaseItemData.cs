@@ -1,0 +1,6 @@
+namespace FruitGarden {
+    public class BaseItemData {
+        public int id;
+        public int color;
+    }
+}

@@ -1,0 +1,5 @@
+public class IAPManager : Manager {
+    public void AddCoins(int count) {
+        InitScript.SetCoinsCount(InitScript.GetCoinsCount() + count);
+    }
+}

@@ -1,0 +1,2 @@
+public class SDKManager : Manager {
+}
