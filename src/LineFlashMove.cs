@@ -64,10 +64,10 @@ public class LineFlashMove : MonoBehaviour {
         started = false;
         bezier = new Bezier(m_StartPos, m_StartPos, m_StartPos, m_EndPos);
         var lineOffset = m_EndPos - m_StartPos;
-        var dent = BASE_LENGTH / Vector2.Distance(m_StartPos, m_EndPos);
-        dent *= Speed;
+        var step = BASE_LENGTH / Vector2.Distance(m_StartPos, m_EndPos);
+        step *= Speed;
 
-        for (float i = 0; i < 1f; i += dent) {
+        for (float i = 0; i < 1f; i += step) {
             wayPoints.Add(m_StartPos + lineOffset * i);
         }
 
