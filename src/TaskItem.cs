@@ -172,23 +172,23 @@ public class TaskItem : MonoBehaviour, UILoopItem {
             return;
         }
 
-        int type = InitScript.GetTotalPayTimes();
-        if (type > data.condition) {
-            type = data.condition;
+        int times = InitScript.GetTotalPayTimes();
+        if (times > data.condition) {
+            times = data.condition;
         }
 
         if (InitScript.IsTaskRewardClaim(data.taskID)) {
             SetCompleteAndClaimed();
         } else {
-            if (type == data.condition) {
+            if (times == data.condition) {
                 SetCompleteNotClaim();
-            } else if (type < data.condition) {
+            } else if (times < data.condition) {
                 SetNotComplete();
             }
         }
 
-        processText.text = string.Format("{0}/{1}", type, data.condition);
-        slider.value = (float)type / (float)data.condition;
+        processText.text = string.Format("{0}/{1}", times, data.condition);
+        slider.value = (float)times / (float)data.condition;
     }
 
     private void SetCompleteAndClaimed() {
