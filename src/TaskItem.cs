@@ -139,7 +139,7 @@ public class TaskItem : MonoBehaviour, UILoopItem {
         }
 
         processText.text = string.Format("{0}/{1}", level, data.condition);
-        slider.value = (float)level / (float)data.condition;
+        slider.value = (float)level / data.condition;
     }
 
     private void CheckDestoryItem(TaskData data, BaseItemData itemData) {
@@ -164,7 +164,7 @@ public class TaskItem : MonoBehaviour, UILoopItem {
         }
 
         processText.text = string.Format("{0}/{1}", count, data.condition);
-        slider.value = (float)count / (float)data.condition;
+        slider.value = (float)count / data.condition;
     }
 
     private void CheckPurchaseTime(TaskData data) {
@@ -188,7 +188,7 @@ public class TaskItem : MonoBehaviour, UILoopItem {
         }
 
         processText.text = string.Format("{0}/{1}", times, data.condition);
-        slider.value = (float)times / (float)data.condition;
+        slider.value = (float)times / data.condition;
     }
 
     private void SetCompleteAndClaimed() {
