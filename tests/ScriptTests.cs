@@ -8,9 +8,9 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// each job through the scripts, joined as the example (Unity's part) joins them
-public class JobTests {
-    public JobTests() {
+// the scripts, joined as the example (Unity's part) joins them
+public class ScriptTests {
+    public ScriptTests() {
         Engine.Clear();
         PlayerPrefs.DeleteAll();
     }
